@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker only. The ignite spell and trait check for this component.
+/// </summary>
+public class PixelTraitFireImmune : PixelTrait {
+}

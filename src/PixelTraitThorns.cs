@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class PixelTraitThorns : PixelTrait
+{
+    public PixelTraitThorns() { }
+
+    protected override bool IsApply()
+    {
+        return true;
+    }
+
+    protected override bool CanBeTriggered()
+    {
+        return true;
+    }
+
+    public override void Trigger()
+    {
+        // Fires on every trigger with no cooldown, returning 1 damage to the attacker each time.
+        GetComponent<PixelMinionView>().Controller.attacker.RecieveDamage(1, GetComponent<PixelMinionView>().Controller, false);
+        Debug.Log("thorns");
+    }
+}
