@@ -272,8 +272,9 @@ public class GameManager : MonoBehaviour {
         return false;
     }
     public void NextLevel() {
-        // Cleared so the reloaded scene can play again.
-        Common.gameEnded = false;
+        // Starts the next wave as a new game on the same quest (score 0 : 0, castables made once
+        // more, a new enemy); the quest keeps its raised endlessLevel and enemyCoinPerRound.
+        Common.NewGame(Common.pixelQuest);
         Application.LoadLevel("Game");
     }
 

@@ -23,6 +23,15 @@ public class MinionIOManager : IOManagerBase {
 	}
 
 	/// <summary>
+	/// Number of minion buttons the action bar lays out: GeneralSettings.NumberOfActions.
+	/// </summary>
+	public int MaxMinionCount {
+		get {
+			return GeneralSettings.NumberOfActions;
+		}
+	}
+
+	/// <summary>
 	/// An unknown id returns 0, the same value a free minion would have.
 	/// </summary>
 	public int GetMinionCost( int id ) {

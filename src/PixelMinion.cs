@@ -441,7 +441,7 @@ public class PixelMinion : PixelInteractable
 
     public void LeaveField()
     {
-        GameObject leaveFieldEff = Instantiate(leaveFiledEff, go.transform.position, Quaternion.identity) as GameObject;
+        GameObject leaveFieldEff = GameObject.Instantiate(leaveFiledEff, go.transform.position, Quaternion.identity) as GameObject;
         leaveFieldEff.transform.position = new Vector3(leaveFieldEff.transform.position.x, leaveFieldEff.transform.position.y, leaveFieldEff.transform.position.z - 3);
         // The owner scores. The player's effect is turned 180 degrees about y.
         if (ObjectOwner == Owner.player)

@@ -208,7 +208,7 @@ public class PixelMinionView : MonoBehaviour {
 	public void DoAnim()
 	{
 		if(controller.Model == null){return;}
-		if(controller.State == MinionState.move)
+		if(controller.State == InteractableState.move)
 		{
 			controller.Model.GetComponent<Animation>().CrossFade("move");
 		}

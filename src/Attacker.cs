@@ -1,0 +1,5 @@
+/// <summary>
+/// Marks what can attack (PixelInteractable); nothing calls through it.
+/// </summary>
+public interface Attacker {
+}

@@ -1,0 +1,5 @@
+public enum InteractableState {
+    idle,
+    move,
+    attack
+}

@@ -1,0 +1,6 @@
+public enum PixelObjectType {
+    minion,
+    building,
+    obstacle,
+    collectible
+}
