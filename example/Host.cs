@@ -59,6 +59,7 @@ public static class Host {
 		GameObject go = Find(path);
 		if (go == null) return;
 		Engine.Press(go);
+		Engine.Step(Frame);
 		Engine.Release();
 		Engine.Step(Frame);
 	}
@@ -369,7 +370,8 @@ public static class Host {
 		turnManager.actionBar = Obj("ActionBar", null, -4, -6, -5);
 		turnManager.spellBar = Obj("SpellBar", null, -4, -6, -5);
 		Obj("MinionGenerator", null, 0, 0, 0);
-		Obj("MinionTemp", null, -100, -100, 0);
+		// Behind the camera, out of view; a minion model cloned from a preloaded one starts at its minion (x, y).
+		Obj("MinionTemp", null, 0, 0, -20);
 
 		GameObject point = Obj("Point", null, 0, 5, 0);
 		Obj("PlayerFlag", point, -2, 0, 0).AddComponent<Image>();
