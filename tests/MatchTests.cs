@@ -26,11 +26,6 @@ public abstract class MatchScenario : Scenario {
 		return Host.Find(button).GetComponentsInChildren<SpriteRenderer>().Any(s => s.sprite != null && s.sprite.name == "UI/Lock");
 	}
 
-	protected static string SpriteOf(string path) {
-		Sprite sprite = Host.Find(path).GetComponent<SpriteRenderer>().sprite;
-		return sprite == null ? null : sprite.name;
-	}
-
 	/// <summary>
 	/// The enemy plans nothing this turn, so only what the test sets up fights.
 	/// </summary>

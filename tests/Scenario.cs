@@ -43,6 +43,14 @@ public abstract class Scenario : IDisposable {
 	}
 
 	/// <summary>
+	/// The name of the sprite the object at the path shows, or null.
+	/// </summary>
+	protected static string SpriteOf(string path) {
+		Sprite sprite = Host.Find(path).GetComponent<SpriteRenderer>().sprite;
+		return sprite == null ? null : sprite.name;
+	}
+
+	/// <summary>
 	/// From the menu: a new game of the given play type with the first three unlocked factions, into the match.
 	/// </summary>
 	protected void StartMatch(string playButton = "NewGame") {

@@ -6,10 +6,6 @@ using Xunit;
 /// Jobs 7-8: the faction selector.
 /// </summary>
 public class SelectorTests : Scenario {
-	static string SpriteOf(string path) {
-		return Host.Find(path).GetComponent<SpriteRenderer>().sprite.name;
-	}
-
 	[Fact]
 	public void PickThreeFactionsAcrossPages() {
 		Launch(() => PlayerPrefs.SetString("UnlockedFactions", "0,1,2,3"));
