@@ -70,6 +70,7 @@ public class DamageOverTime : MonoBehaviour {
 
 	void AddEffect() {
 		GameObject go = Instantiate( effect ) as GameObject;
+		effect = go;
 		go.transform.parent = this.transform;
 		go.transform.localPosition = Vector3.zero;
 	}

@@ -158,14 +158,13 @@ public class PixelAction : MonoBehaviour
             sData.Description = node["description"];
             sData.HP = node["hp"];
 
-            if(id == 0)
-                Common.gameManager.characterSheet.SetData(sData, false);
-
-            // Each pass overwrites Traits, so only the last trait in the list remains.
             for (int i = 0; i < node["traits"].Count; i++)
             {
-                sData.Traits = node["traits"][i].Value;
+                sData.Traits = (i == 0 ? "" : sData.Traits + ",") + node["traits"][i].Value;
             }
+
+            if(id == 0)
+                Common.gameManager.characterSheet.SetData(sData, false);
 
             #endregion
 

@@ -4,8 +4,9 @@ public class PixelTraitMissileDodge : PixelTrait {
 	
 	protected override bool IsApply ()
 	{
-		// Same 30-in-99 roll, applied only when this minion itself has a projectile.
-		if(Random.Range(1,100) <= 30 && GetComponent<PixelMinionView>().Controller.hasProjectile)
+		// Same 30-in-99 roll, applied only when the attacker shoots projectiles; a spell has no attacker.
+		PixelInteractable attacker = GetComponent<PixelMinionView>().Controller.attacker;
+		if(Random.Range(1,100) <= 30 && attacker != null && attacker.hasProjectile)
 		{
 			return true;
 		}

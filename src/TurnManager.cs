@@ -67,6 +67,7 @@ public class TurnManager : MonoBehaviour {
 
     void Update() 
     {
+        if (Common.gameEnded) return;
         spentTime += Time.deltaTime;
         // Wave k summons grid column k. Six waves three seconds apart cover columns 0 to 5.
         if (!paused&& subTurn < 6 && spentTime >= delay) {

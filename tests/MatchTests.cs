@@ -126,6 +126,9 @@ public class MatchTests : MatchScenario {
 	public void CharacterSheetShowsButtonsAndMinions() {
 		Launch();
 		StartMatch();
+		Assert.Equal("golddigger", TextOf("CharacterSheet/Traits"));
+		Host.Click("Archer_action");
+		Assert.Equal("missiledodge,flyingslayer", TextOf("CharacterSheet/Traits"));
 		Host.Click("Skeleton_action");
 		Assert.Equal("Skeleton", TextOf("CharacterSheet/Name"));
 		Assert.Equal("hp: 9", TextOf("CharacterSheet/HP"));
@@ -203,6 +206,10 @@ public class MatchTests : MatchScenario {
 		Assert.Equal("You win!", TextOf("EndScreen(Clone)/Text"));
 		Assert.Equal(25, PlayerPrefs.GetInt("coin"));
 		Assert.Equal("Enemy: You got lucky this time!", TextOf("Messenger/Text"));
+		string coin = TextOf("Coin/Text");
+		Host.Wait(20);
+		Assert.Equal(coin, TextOf("Coin/Text"));
+		Assert.Null(Host.Find("StartTurn"));
 	}
 
 	[Fact]

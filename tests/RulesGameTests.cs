@@ -195,6 +195,9 @@ public class RulesGameTests : MatchScenario {
 		imp.DoDamage(dragon);
 		Assert.Equal(2, treant.GO.GetComponent<DamageOverTime>().damage);
 		Assert.Null(dragon.GO.GetComponent<DamageOverTime>());
+		Host.Wait(3.5f);
+		Assert.Null(treant.GO.GetComponent<DamageOverTime>());
+		Assert.DoesNotContain(treant.GO.transform.Cast<Transform>(), t => t.name.EndsWith("Fire(Clone)"));
 		PixelMinion golem = Spawn(17, 3, Owner.enemy, 4);
 		Spawn(9, 3, Owner.player, 3).DoDamage(hound);
 		Spawn(9, 3, Owner.player, 3).DoDamage(golem);
@@ -208,6 +211,18 @@ public class RulesGameTests : MatchScenario {
 			acolyte.Heal(acolyte.MaxHP);
 		}
 		Assert.InRange(dodged, 1, 39);
+		PixelMinion archer = Spawn(2, 3, Owner.player, 3), foeArcher = Spawn(2, 3, Owner.enemy, 8);
+		int dodgedBlows = 0, dodgedArrows = 0;
+		for (int i = 0; i < 40; i++) {
+			archer.RecieveDamage(1, acolyte);
+			if (archer.ActualHP == archer.MaxHP) dodgedBlows++;
+			archer.Heal(archer.MaxHP);
+			archer.RecieveDamage(1, foeArcher);
+			if (archer.ActualHP == archer.MaxHP) dodgedArrows++;
+			archer.Heal(archer.MaxHP);
+		}
+		Assert.Equal(0, dodgedBlows);
+		Assert.InRange(dodgedArrows, 1, 39);
 	}
 
 	[Fact]
