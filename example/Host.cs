@@ -123,7 +123,10 @@ public static class Host {
 		return current[0];
 	}
 
-	static void Walk(GameObject go, List<GameObject> all) {
+	/// <summary>
+	/// Adds go and its descendants that are active, in hierarchy order.
+	/// </summary>
+	public static void Walk(GameObject go, List<GameObject> all) {
 		if (!go.activeInHierarchy) return;
 		all.Add(go);
 		foreach (Transform child in go.transform) Walk(child.gameObject, all);

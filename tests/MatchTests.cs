@@ -11,15 +11,9 @@ public abstract class MatchScenario : Scenario {
 	/// Active scene objects with that name.
 	/// </summary>
 	protected static List<GameObject> All(string name) {
-		List<GameObject> found = new List<GameObject>();
-		foreach (GameObject root in Engine.SceneRoots()) Collect(root, name, found);
-		return found;
-	}
-
-	static void Collect(GameObject go, string name, List<GameObject> found) {
-		if (!go.activeInHierarchy) return;
-		if (go.name == name) found.Add(go);
-		foreach (Transform child in go.transform) Collect(child.gameObject, name, found);
+		List<GameObject> active = new List<GameObject>();
+		foreach (GameObject root in Engine.SceneRoots()) Host.Walk(root, active);
+		return active.FindAll(go => go.name == name);
 	}
 
 	protected static bool Locked(string button) {

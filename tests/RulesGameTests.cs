@@ -204,25 +204,23 @@ public class RulesGameTests : MatchScenario {
 		Assert.Equal(2, hound.GO.GetComponent<PixelMinionView>().stunDelay);
 		Assert.Equal(0, golem.GO.GetComponent<PixelMinionView>().stunDelay);
 		PixelMinion acolyte = Spawn(13, 3, Owner.enemy, 8);
+		Assert.InRange(Dodged(acolyte, null), 1, 39);
+		PixelMinion archer = Spawn(2, 3, Owner.player, 3), foeArcher = Spawn(2, 3, Owner.enemy, 8);
+		Assert.Equal(0, Dodged(archer, acolyte));
+		Assert.InRange(Dodged(archer, foeArcher), 1, 39);
+	}
+
+	/// <summary>
+	/// Of 40 hits of 1 from the attacker, how many took no HP off the target.
+	/// </summary>
+	static int Dodged(PixelMinion target, PixelInteractable attacker) {
 		int dodged = 0;
 		for (int i = 0; i < 40; i++) {
-			acolyte.RecieveDamage(1, null);
-			if (acolyte.ActualHP == acolyte.MaxHP) dodged++;
-			acolyte.Heal(acolyte.MaxHP);
+			target.RecieveDamage(1, attacker);
+			if (target.ActualHP == target.MaxHP) dodged++;
+			target.Heal(target.MaxHP);
 		}
-		Assert.InRange(dodged, 1, 39);
-		PixelMinion archer = Spawn(2, 3, Owner.player, 3), foeArcher = Spawn(2, 3, Owner.enemy, 8);
-		int dodgedBlows = 0, dodgedArrows = 0;
-		for (int i = 0; i < 40; i++) {
-			archer.RecieveDamage(1, acolyte);
-			if (archer.ActualHP == archer.MaxHP) dodgedBlows++;
-			archer.Heal(archer.MaxHP);
-			archer.RecieveDamage(1, foeArcher);
-			if (archer.ActualHP == archer.MaxHP) dodgedArrows++;
-			archer.Heal(archer.MaxHP);
-		}
-		Assert.Equal(0, dodgedBlows);
-		Assert.InRange(dodgedArrows, 1, 39);
+		return dodged;
 	}
 
 	[Fact]
