@@ -100,7 +100,8 @@ public class GameManager : MonoBehaviour {
             }
             GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/" + MinionIOManager.Instance.GetDataByID(c.Id)["model"]));
             // Preloaded copies are kept silent and parked under MinionTemp, out of view.
-            go.GetComponent<MinionSounds>().enabled = false;
+            if (go.GetComponent<MinionSounds>() != null)
+                go.GetComponent<MinionSounds>().enabled = false;
             go.transform.parent = minionTemp.transform;
             go.transform.localPosition = Vector3.zero;
             go.name = c.Id + "_minion";
@@ -114,7 +115,8 @@ public class GameManager : MonoBehaviour {
                 continue;
             }
             GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/" + MinionIOManager.Instance.GetDataByID(c.Id)["model"]));
-            go.GetComponent<MinionSounds>().enabled = false;
+            if (go.GetComponent<MinionSounds>() != null)
+                go.GetComponent<MinionSounds>().enabled = false;
             go.transform.parent = minionTemp.transform;
             go.transform.localPosition = Vector3.zero;
             go.name = c.Id + "_minion";

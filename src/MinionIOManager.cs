@@ -48,7 +48,7 @@ public class MinionIOManager : IOManagerBase {
 		List<string> factions = new List<string>( );
 
 		for( int a = 0; a <= FactionIOManager.Instance.DataCount - 1; a++ ) {
-			if( factionID.Contains( ( string )FactionIOManager.Instance.GetDataByID( a ) ) ) {
+			if( factionID.Contains( ( string )FactionIOManager.Instance.GetDataByID( a )[ "id" ] ) ) {
 				factions.Add( ( string )FactionIOManager.Instance.GetDataByID( a )[ "name" ] );
 			}
 		}

@@ -94,6 +94,8 @@ public class PixelAction : MonoBehaviour
         //Deselect if not paused anymore
         if (isDragging)
         {
+            isDragging = false;
+            target = null;
             ReturnToActionBar();
         }
 
@@ -293,6 +295,8 @@ public class PixelAction : MonoBehaviour
         {
             CastSpell();
         }
+        // Cleared so a later click without a drag plays nothing.
+        target = null;
 
         ReturnToActionBar();
     }

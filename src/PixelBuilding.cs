@@ -96,9 +96,14 @@ public class PixelBuilding : PixelObstacle {
             return;
         }
 
-        // Below 80%, each 20% band picks the next texture, needing at least five entries. Exactly
-        // 80, 60, 40 or 20 percent matches no band and keeps the current texture.
-        if (actualHP < maxHP * 0.8f && actualHP > maxHP * 0.6f)
+        // Above 80% shows the undamaged first texture; below 80%, each 20% band picks the next
+        // texture, needing at least five entries. Exactly 80, 60, 40 or 20 percent matches no band
+        // and keeps the current texture.
+        if (actualHP > maxHP * 0.8f)
+        {
+            view.GetComponent<Renderer>().material.mainTexture = view.GetComponent<DamageStates>().damageStates[0];
+        }
+        else if (actualHP < maxHP * 0.8f && actualHP > maxHP * 0.6f)
         {
             view.GetComponent<Renderer>().material.mainTexture = view.GetComponent<DamageStates>().damageStates[1];
         }

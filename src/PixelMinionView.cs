@@ -262,7 +262,7 @@ public class PixelMinionView : MonoBehaviour {
 	{
 		// Dead minions ignore clicks.
 		if(controller.IsDead){return;}
-		if (controller.ObjectOwner == Owner.player){
+		if (controller.ObjectOwner == Owner.player && transform.Find("model").GetComponent<MinionSounds>() != null){
 			transform.Find("model").GetComponent<MinionSounds>().PlaySelectionSound();
 		} 
 		

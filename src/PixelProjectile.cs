@@ -8,16 +8,19 @@ public class PixelProjectile : MonoBehaviour {
 	private float startX;
 	bool canMove = true;
 	/// <summary>
-	/// Loaded once in the static initializer and shared by all projectiles. A missing asset leaves
-	/// it null, which DestroyProjectile checks.
+	/// Loaded by the first Init and shared by all projectiles (Unity allows no loading in a
+	/// script's initializers). A missing asset leaves it null, which DestroyProjectile checks.
 	/// </summary>
-	static GameObject hitEffectPrefab = Resources.Load<GameObject>("Graphics/Effects/ProjectileHit");
+	static GameObject hitEffectPrefab;
 	
 	/// <summary>
 	/// Initialize the Projectile.
 	/// </summary>
 	/// <param name="p">P.</param>
 	public void Init(PixelInteractable p) {
+		if( hitEffectPrefab == null ) {
+			hitEffectPrefab = Resources.Load<GameObject>("Graphics/Effects/ProjectileHit");
+		}
 		parent = p;
 		if( parent.ObjectType == PixelObjectType.minion ) {
 			// A minion spawns the projectile at its GO position, and anything else spawns it at

@@ -84,6 +84,8 @@ public class PixelShop : MonoBehaviour {
             // 0.5 s after the clip ends, so its close animation finishes first.
             Invoke("StartOpen", activeScroll.GetComponent<Animation>().GetClip("Close").length + 0.3f);
             Destroy(activeScroll, activeScroll.GetComponent<Animation>().GetClip("Close").length + 0.5f);
+            // Already closing, so StartOpen must not close it again.
+            activeScroll = null;
         }
         else
         {

@@ -4,9 +4,10 @@ public class PixelTraitSlayer : PixelTrait
 {
 
     /// <summary>
-    /// Loaded once for all instances, because the field is static.
+    /// Loaded by the first trigger and shared by all instances, because the field is static (Unity
+    /// allows no loading in a script's initializers).
     /// </summary>
-    private static GameObject critPrefab = Resources.Load<GameObject>("Graphics/Effects/TextEffects/TextEffect_Crit");
+    private static GameObject critPrefab;
 
     public SubType subTypeToApply;
 
@@ -35,6 +36,8 @@ public class PixelTraitSlayer : PixelTrait
 
             //Play Effect
 
+            if (critPrefab == null)
+                critPrefab = Resources.Load<GameObject>("Graphics/Effects/TextEffects/TextEffect_Crit");
             GameObject go = Instantiate(critPrefab);
             go.transform.position = GetComponent<PixelMinionView>().Controller.Target.Model.transform.position;
         }

@@ -114,11 +114,23 @@ public class MatchTests : MatchScenario {
 		Assert.Equal(": 30", TextOf("Coin/Text"));
 		Assert.Equal("Graphics/UnitPic/Footman", SpriteOf("GridDisplay/Cell_2_0"));
 		Assert.True(Host.Find("ActionBar/Footman_action").GetComponent<SpriteRenderer>().enabled);
+		// A click with no frame between press and release plays nothing.
+		Engine.Press(Host.Find("Footman_action"));
+		Engine.Release();
+		Host.Wait(0.1f);
+		Assert.Equal(": 30", TextOf("Coin/Text"));
 	}
 
 	[Fact]
 	public void CharacterSheetShowsButtonsAndMinions() {
 		Launch();
+		// A model without sounds is preloaded and shows its sheet all the same.
+		Engine.RegisterPrefab("Prefabs/Minions/Sprite", () => {
+			GameObject model = new GameObject("Sprite");
+			model.AddComponent<SpriteRenderer>();
+			model.AddComponent<Animation>();
+			return model;
+		});
 		StartMatch();
 		Assert.Equal("golddigger", TextOf("CharacterSheet/Traits"));
 		Host.Click("Archer_action");

@@ -81,6 +81,7 @@ public class RulesDataTests : Scenario {
 		Common.player.UnlockFaction(4);
 		Assert.Equal("0,1,2,4", PlayerPrefs.GetString("UnlockedFactions"));
 		Assert.Equal(new List<int> { 0, 1, 2, 4 }, new Player().UnlockedFaction);
+		Assert.Equal(new List<int> { 1, 2, 3, 4, 5, 6, 7, 8, 9, 13, 14, 15 }, Common.player.UnlockedMinion);
 	}
 
 	[Fact]
