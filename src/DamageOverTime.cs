@@ -69,7 +69,7 @@ public class DamageOverTime : MonoBehaviour {
 	}
 
 	void AddEffect() {
-		GameObject go = Instantiate( effect ) as GameObject;
+		GameObject go = Instantiate( effect );
 		effect = go;
 		go.transform.parent = this.transform;
 		go.transform.localPosition = Vector3.zero;

@@ -130,7 +130,7 @@ public class FactionButton : MonoBehaviour {
         FactionSelection.AddToSelectedFaction(int.Parse(targetSlot.name[targetSlot.name.Length - 1].
                                ToString()), associatedFaction);
 
-        GameObject g = (GameObject)Instantiate(effect);
+        GameObject g = Instantiate(effect);
         g.transform.parent = targetSlot.transform;
         // The effect sits at local z = -3 so it draws in front of the slot image.
         g.transform.localPosition = new Vector3(0, 0, -3);

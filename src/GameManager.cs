@@ -146,9 +146,8 @@ public class GameManager : MonoBehaviour {
     public GameObject AddMinion(int lane, int id, Owner owner) {
         PixelMinion pm = new PixelMinion(MinionIOManager.Instance.GetPMDbyID(id), lane, owner);
         pm.GO.transform.parent = minionGenerator.transform;
-        GameObject eff;
+        GameObject eff = Instantiate(summonEffect);
         float posx;
-        eff = Instantiate(summonEffect);
         if(owner == Owner.player){                                 
             // The summon effect is placed one unit toward the centre of the field and three units
             // toward the camera. The enemy's effect is also turned 180 degrees to face the other
@@ -188,7 +187,7 @@ public class GameManager : MonoBehaviour {
         // actionBar field to the SpellBar object.
         actionButtonPrefab = Resources.Load("Prefabs/UI/ActionButton") as GameObject;
         actionBar = GameObject.Find("ActionBar");
-        GameObject nextButton = Instantiate(actionButtonPrefab, actionBar.transform.position, Quaternion.identity) as GameObject;
+        GameObject nextButton = Instantiate(actionButtonPrefab, actionBar.transform.position, Quaternion.identity);
         nextButton.transform.parent = actionBar.transform;
         PixelAction pa = nextButton.GetComponent<PixelAction>();
         pa.id = position;
@@ -214,7 +213,7 @@ public class GameManager : MonoBehaviour {
 
         actionButtonPrefab = Resources.Load("Prefabs/UI/ActionButton") as GameObject;
         actionBar = GameObject.Find("SpellBar");
-        GameObject nextButton = Instantiate(actionButtonPrefab, actionBar.transform.position, Quaternion.identity) as GameObject;
+        GameObject nextButton = Instantiate(actionButtonPrefab, actionBar.transform.position, Quaternion.identity);
         nextButton.transform.parent = actionBar.transform;
         PixelAction pa = nextButton.GetComponent<PixelAction>();
         pa.id = position;

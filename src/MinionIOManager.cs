@@ -100,9 +100,7 @@ public class MinionIOManager : IOManagerBase {
 	/// </summary>
 	public PixelMinionData GetPMDbyID( int id ) {
 
-		PixelMinionData pmd;
-
-		pmd = new PixelMinionData( );
+		PixelMinionData pmd = new PixelMinionData( );
 
 		JSONNode node = GetDataByID( id );
 		

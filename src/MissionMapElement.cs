@@ -17,7 +17,7 @@ public class MissionMapElement : MonoBehaviour {
 		quests = gameObject.GetComponentsInChildren<Quest>( );
 		// Mountain is always unlocked. Other terrains need "quest_<terrain number>" above 0. That
 		// key is lowercase, unlike Quest's "Quest_" completion keys.
-		isUnlocked = PlayerPrefs.GetInt( "quest_"+(int)terrainType ) > 0 || terrainType == TerrainType.Mountain ? true : false;
+		isUnlocked = PlayerPrefs.GetInt( "quest_"+(int)terrainType ) > 0 || terrainType == TerrainType.Mountain;
 		origPos = transform.position;
 		if( isUnlocked )
 			transform.FindChild( "Lock" ).gameObject.SetActive( false );
@@ -74,7 +74,7 @@ public class MissionMapElement : MonoBehaviour {
 			
 			// The name "Arrow" is how Reset finds and removes these. Quest colliders are enabled
 			// only while arrows are shown.
-			GameObject go = Instantiate( questArrow, q.transform.position, Quaternion.identity ) as GameObject;
+			GameObject go = Instantiate( questArrow, q.transform.position, Quaternion.identity );
 			go.name = "Arrow";
 			go.transform.parent = q.transform;
 			go.transform.position += Vector3.up;

@@ -78,7 +78,7 @@ public class PixelAction : MonoBehaviour
         // effect plays only once.
         if (TurnManager.Instance.TurnCount + 1 >= tier)
         {
-            GameObject go = Instantiate(unlockEffPrefab, Lock.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(unlockEffPrefab, Lock.transform.position, Quaternion.identity);
 
             TurnManager.Instance.TurnEndEvent -= TurnEndEventCreature;
 
@@ -211,7 +211,7 @@ public class PixelAction : MonoBehaviour
 
         // Buttons fill a first column up to half the max minion count, then a second offset
         // column; with 7 minions halfAmount is 4, so id 5 sits at 1.5 button spaces.
-        int halfAmount = Mathf.CeilToInt((float)MinionIOManager.Instance.MaxMinionCount / 2.0f);
+        int halfAmount = Mathf.CeilToInt(MinionIOManager.Instance.MaxMinionCount / 2.0f);
 
         if (id >= halfAmount)
         {
@@ -356,7 +356,7 @@ public class PixelAction : MonoBehaviour
         Common.gameManager.AddMinion(lane, actionID, Owner.player);
         Common.player.Coin -= playCost;
 
-        GameObject newButton = GameObject.Instantiate(gameObject) as GameObject;
+        GameObject newButton = GameObject.Instantiate(gameObject);
         newButton.transform.position = transform.position;
         newButton.transform.localScale = transform.lossyScale;
     }
@@ -374,7 +374,7 @@ public class PixelAction : MonoBehaviour
 
         GameObject spellPrefab = Resources.Load("Prefabs/Spells/" + PrefabPath) as GameObject;
 
-        GameObject spellGO = Instantiate(spellPrefab, targetTile.transform.position, Quaternion.identity) as GameObject;
+        GameObject spellGO = Instantiate(spellPrefab, targetTile.transform.position, Quaternion.identity);
         // Z is forced to -3 so the spell draws in front of the tile.
         spellGO.transform.position = new Vector3(spellGO.transform.position.x, spellGO.transform.position.y, -3);
 

@@ -35,7 +35,7 @@ public class PixelBuilding : PixelObstacle {
         {
             return;
         }
-        GameObject p = (GameObject)GameObject.Instantiate(projectile);
+        GameObject p = GameObject.Instantiate(projectile);
 
         // Enemy projectiles are turned 180 degrees about Y so they fly the opposite way.
         if (owner == Owner.enemy)
@@ -85,7 +85,7 @@ public class PixelBuilding : PixelObstacle {
             return;
 		Transform hp = view.HPBar.transform.FindChild("hp_actual");
         // A full bar has X scale 3. For example, 50 of 100 HP gives 1.5.
-        hp.localScale = new Vector3(3 * ((float)ActualHP / (float)maxHP), hp.localScale.y, hp.localScale.z);
+        hp.localScale = new Vector3(3 * ((float)ActualHP / maxHP), hp.localScale.y, hp.localScale.z);
     }
 
     protected override void UpdateTexture()

@@ -19,7 +19,7 @@ public class PixelBuildingView : MonoBehaviour {
     void Awake()
     {
         //// hp bar
-        GameObject temp_hpbar = GameObject.Instantiate(hpBar) as GameObject;
+        GameObject temp_hpbar = GameObject.Instantiate(hpBar);
         temp_hpbar.transform.parent = gameObject.transform;
         temp_hpbar.transform.localPosition = new Vector3(0, 1.3f, 0);
         temp_hpbar.name = "hpBar";

@@ -77,7 +77,7 @@ public class PixelCollectible : PixelInteractable
         }
 
         // The effect takes the model's position before Destroy, and AutoDestroy removes it later.
-        GameObject pickUpEffObject = (GameObject)GameObject.Instantiate(pickUpEff);
+        GameObject pickUpEffObject = GameObject.Instantiate(pickUpEff);
         pickUpEffObject.transform.position = model.transform.position;
         pickUpEffObject.AddComponent<AutoDestroy>();
 
@@ -92,7 +92,7 @@ public class PixelCollectible : PixelInteractable
             return;
         }
 
-        model = (GameObject)GameObject.Instantiate(prefab);
+        model = GameObject.Instantiate(prefab);
         model.name = name;
         model.transform.position = position;
         model.transform.localScale = Vector3.one;

@@ -158,7 +158,7 @@ public abstract class PixelInteractable : PixelObjectBase, Attackable, Attacker
 
         if (deathEffect != null)
         {
-            GameObject death = GameObject.Instantiate(deathEffect, model.transform.position, Quaternion.identity) as GameObject;
+            GameObject.Instantiate(deathEffect, model.transform.position, Quaternion.identity);
         }
         UnityEngine.Object.Destroy(model);
         Common.gameManager.interactableInGame[lane].Remove(this);
@@ -300,7 +300,7 @@ public abstract class PixelInteractable : PixelObjectBase, Attackable, Attacker
         if (damageEffect != null)
         {
             Debug.Log("dm effect");
-           GameObject dmgEfect =  GameObject.Instantiate(damageEffect, model.transform.position, Quaternion.identity) as GameObject;
+           GameObject dmgEfect =  GameObject.Instantiate(damageEffect, model.transform.position, Quaternion.identity);
             dmgEfect.transform.parent = model.transform.parent;
             // Moving the effect 3 toward the camera keeps it drawn in front of the model.
             dmgEfect.transform.position = new Vector3(dmgEfect.transform.position.x,dmgEfect.transform.position.y,dmgEfect.transform.position.z-3);

@@ -47,7 +47,7 @@ public class PixelMinion : PixelInteractable
     /// <summary>
     /// Loaded once and shared by all minions.
     /// </summary>
-    static GameObject leaveFiledEff = Resources.Load<GameObject>("Graphics/Effects/LeaveField");
+    static GameObject leaveFieldEffPrefab = Resources.Load<GameObject>("Graphics/Effects/LeaveField");
 
     public float Speed
     {
@@ -119,7 +119,7 @@ public class PixelMinion : PixelInteractable
     {
         get
         {
-            return go.GetComponent<PixelTraitNoCorpse>() != null ? false : true;
+            return go.GetComponent<PixelTraitNoCorpse>() == null;
         }
     }
 
@@ -127,7 +127,7 @@ public class PixelMinion : PixelInteractable
     {
         get
         {
-            return go.GetComponent<PixelTraitFlying>() != null ? true : false;
+            return go.GetComponent<PixelTraitFlying>() != null;
         }
     }
 
@@ -436,12 +436,12 @@ public class PixelMinion : PixelInteractable
         }
         Transform hpBarActualTrans = view.HPBar.transform.FindChild("hp_actual");
         // The bar is 3 wide at full HP. For example, 30 of 60 HP gives 1.5.
-        hpBarActualTrans.localScale = new Vector3(3f * ((float)ActualHP / (float)maxHP), hpBarActualTrans.localScale.y, hpBarActualTrans.localScale.z);
+        hpBarActualTrans.localScale = new Vector3(3f * ((float)ActualHP / maxHP), hpBarActualTrans.localScale.y, hpBarActualTrans.localScale.z);
     }
 
     public void LeaveField()
     {
-        GameObject leaveFieldEff = GameObject.Instantiate(leaveFiledEff, go.transform.position, Quaternion.identity) as GameObject;
+        GameObject leaveFieldEff = GameObject.Instantiate(leaveFieldEffPrefab, go.transform.position, Quaternion.identity);
         leaveFieldEff.transform.position = new Vector3(leaveFieldEff.transform.position.x, leaveFieldEff.transform.position.y, leaveFieldEff.transform.position.z - 3);
         // The owner scores. The player's effect is turned 180 degrees about y.
         if (ObjectOwner == Owner.player)

@@ -57,7 +57,7 @@ public class PixelMinionView : MonoBehaviour {
 	{
 		controller = pm;
 		
-		GameObject copy = Object.Instantiate(hpBar) as GameObject;
+		GameObject copy = Object.Instantiate(hpBar);
 		copy.transform.parent = gameObject.transform;
 		copy.transform.localPosition = new Vector3(0,1.3f,-5);
 		// This name must match the HPBar lookup.
@@ -143,7 +143,7 @@ public class PixelMinionView : MonoBehaviour {
 		
 		if(controller.AttackEffect != null)
 		{
-			GameObject effect = Instantiate(controller.AttackEffect, transform.position, Quaternion.identity) as GameObject;
+			GameObject effect = Instantiate(controller.AttackEffect, transform.position, Quaternion.identity);
 			effect.transform.parent = this.transform.parent;
 			effect.transform.position = new Vector3(effect.transform.position.x, effect.transform.position.y, effect.transform.position.z-3);
 			if(controller.ObjectOwner == Owner.enemy)
@@ -164,7 +164,7 @@ public class PixelMinionView : MonoBehaviour {
 			// Projectile minions hand the damage to a PixelProjectile. Others deal it immediately.
 			if(controller.hasProjectile)
 			{
-				GameObject clone = Object.Instantiate(controller.Projectile) as GameObject;
+				GameObject clone = Object.Instantiate(controller.Projectile);
 				PixelProjectile pp = clone.AddComponent<PixelProjectile>();
 				pp.Init(controller);
 			}
@@ -194,7 +194,7 @@ public class PixelMinionView : MonoBehaviour {
 		// A new stun replaces the remaining delay rather than adding to it. Each stun spawns its
 		// own effect, removed after that delay.
 		stunDelay = delay;
-		GameObject stunEffect = Object.Instantiate(stunPrefab) as GameObject;
+		GameObject stunEffect = Object.Instantiate(stunPrefab);
 		stunEffect.transform.parent = transform;
 		stunEffect.transform.localPosition = Vector3.zero;
 		stunEffect.name = "StunEffect";

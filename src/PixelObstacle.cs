@@ -170,7 +170,7 @@ public class PixelObstacle : PixelInteractable {
 	/// </summary>
 	protected override void CreateView()
 	{
-		model = Object.Instantiate(prefab) as GameObject;
+		model = Object.Instantiate(prefab);
 		model.tag = "terrainElement";
 		model.transform.localScale = Vector3.one;
 		model.transform.parent = parentTile.transform;

@@ -94,7 +94,7 @@ public class PixelProjectile : MonoBehaviour {
 		// hit on the same minion raises the modifier 0, 1, 2 and so on.
 		if (parent.ObjectType == PixelObjectType.building)
         {
-			dealtModifier = ((target as PixelMinion).towerhit * 1);
+			dealtModifier = (target as PixelMinion).towerhit;
             (target as PixelMinion).towerhit++;
         }
 
@@ -124,7 +124,7 @@ public class PixelProjectile : MonoBehaviour {
 		
 		if(hitEffectPrefab != null)
 		{
-			GameObject go = Instantiate(hitEffectPrefab) as GameObject;
+			GameObject go = Instantiate(hitEffectPrefab);
 			go.transform.position = transform.position;
 		}
 		

@@ -38,7 +38,7 @@ public class PixelTerrain : MonoBehaviour {
         tiles = new GameObject[x, GeneralSettings.gameFieldHeight];
         for (int l = 0; l < GeneralSettings.gameFieldHeight; l++) {
             for (int c = 0; c < x; c++) {
-                GameObject tile = Instantiate(mission.TilePrefabs, GetTilePosition(c, l), Quaternion.identity) as GameObject;
+                GameObject tile = Instantiate(mission.TilePrefabs, GetTilePosition(c, l), Quaternion.identity);
                 tile.name = "Tile_" + c + "_" + l;
                 tile.transform.parent = transform;
                 tile.GetComponent<Tile>().lane = l;
@@ -47,11 +47,11 @@ public class PixelTerrain : MonoBehaviour {
         }
 
         if (mission.Border != null) {
-            GameObject border = Instantiate(mission.Border) as GameObject;
+            GameObject border = Instantiate(mission.Border);
             border.transform.parent = transform;
         }
         if (mission.Effect != null) {
-            GameObject effect = Instantiate(mission.Effect) as GameObject;
+            GameObject effect = Instantiate(mission.Effect);
             effect.transform.parent = transform;
         }
 

@@ -32,7 +32,7 @@ public class PixelTraitSlayer : PixelTrait
             Debug.Log("PixelTraitSlayer triggered on: " + gameObject.name);
             // Adds the attacker's full damage again as a modifier, so a 5 damage minion deals 10
             // against a matching subtype.
-            GetComponent<PixelMinionView>().Controller.dealtDamageModifier += Mathf.CeilToInt(GetComponent<PixelMinionView>().Controller.Damage * 1.0f);
+            GetComponent<PixelMinionView>().Controller.dealtDamageModifier += GetComponent<PixelMinionView>().Controller.Damage;
 
             //Play Effect
 

@@ -94,17 +94,16 @@ public class TurnManager : MonoBehaviour {
             }
         }
 
-        GridElementData test;
         GridElementData[,] grid = Common.enemy.Ai.EnemyGrid;
         for (int i = 0; i < grid.GetLength(0); i++) {       //sorok
             for (int j = 0; j < grid.GetLength(1); j++) {   //oszlopok
-                test = grid[i, j];
+                GridElementData cell = grid[i, j];
                 // Empty enemy grid cells may be null.
-                if (test == null ) continue;
+                if (cell == null ) continue;
 
-                if ((test.minionID == -1 ) || (test.col != subTurn)) continue;
+                if ((cell.minionID == -1 ) || (cell.col != subTurn)) continue;
 
-                Common.gameManager.AddMinion(test.row, test.minionID, Owner.enemy);                
+                Common.gameManager.AddMinion(cell.row, cell.minionID, Owner.enemy);                
             }
         }
     }
