@@ -59,7 +59,7 @@ public class GameManager : MonoBehaviour {
         minionGenerator = GameObject.Find("MinionGenerator");   
         interactableInGame = new Dictionary<int, List<PixelInteractable>>();
         // One interactable list for each of the four lanes.
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < GeneralSettings.gameFieldHeight; i++) {
             interactableInGame.Add(i, new List<PixelInteractable>());        
         }
 
@@ -86,8 +86,8 @@ public class GameManager : MonoBehaviour {
 
 
 
-        Common.player.Coin = 40;
-        Common.player.Mana = 20;
+        Common.player.Coin = GeneralSettings._StartingGold;
+        Common.player.Mana = GeneralSettings._StartingMana;
 
         GameObject minionTemp = GameObject.Find("MinionTemp");
         PreloadedGameObjects.Clear();

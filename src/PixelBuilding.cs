@@ -124,18 +124,15 @@ public class PixelBuilding : PixelObstacle {
     public override void Destroy()
     {
         base.Destroy();
-        int goldbonus = 0;
         // Enemy buildings add 30 to the player's tower gold and player buildings give the enemy 30
         // coin. Neutral buildings pay nothing.
         if (owner == Owner.enemy)
         {
-            goldbonus = 30; 
-            TurnManager.Instance.summaryData.towerGold += goldbonus;
+            TurnManager.Instance.summaryData.towerGold += GeneralSettings.GoldForTower;
         }
         else if (owner == Owner.player)
         {
-            goldbonus = 30; 
-            Common.enemy.Coin += goldbonus;
+            Common.enemy.Coin += GeneralSettings.GoldForTower;
         }
 
     }

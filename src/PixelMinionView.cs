@@ -154,7 +154,7 @@ public class PixelMinionView : MonoBehaviour {
 		
 		// Damage lands 0.3 s after the attack animation starts. Invoke calls the method by name,
 		// so renaming DoDamage breaks this without an error.
-		Invoke("DoDamage", 0.3f);
+		Invoke("DoDamage", GeneralSettings.DamageDelay);
 		// Idle is queued, so it plays after the attack crossfade finishes.
 		Idle();
 	}

@@ -12,7 +12,7 @@ public class PixelQuestData{
 	[HideInInspector] public int[] aiMinions;
 
 	[HideInInspector] public TerrainType terrainType = TerrainType.Mountain;
-	public int fieldWidth = 16;
+	public int fieldWidth = GeneralSettings.GameFieldWidth;
 	public int obstaclesPerHalf = 1;
 
 	public PlayType playType;
@@ -21,8 +21,8 @@ public class PixelQuestData{
 	/// <summary>
 	/// These are the opposing side's economy settings for the mission.
 	/// </summary>
-	public int enemyCoinPerRound = 30;
-	public int enemyManaPerRound = 10;
-	public int enemyStartingGold = 40;
-	public int enemyStartingMana = 20;
+	public int enemyCoinPerRound = GeneralSettings._goldPerRound;
+	public int enemyManaPerRound = GeneralSettings._manaPerRound;
+	public int enemyStartingGold = GeneralSettings._StartingGold;
+	public int enemyStartingMana = GeneralSettings._StartingMana;
 }

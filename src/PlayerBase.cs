@@ -28,7 +28,7 @@ public abstract class PlayerBase  {
 
     // Dynamic Variables
     public int FlagID;
-    public GameObject[] buildings = new GameObject[4];
+    public GameObject[] buildings = new GameObject[GeneralSettings.gameFieldHeight];
 
     // Constructors
 	public PlayerBase () {
@@ -43,8 +43,8 @@ public abstract class PlayerBase  {
     {
         if(GetType() == typeof(Player))
         {
-            Coin = 40;
-            Mana = 20;
+            Coin = GeneralSettings._StartingGold;
+            Mana = GeneralSettings._StartingMana;
         }
         else
         {
@@ -189,7 +189,7 @@ public abstract class PlayerBase  {
         score = 0;
         // Gives 1 to 4, because the upper bound is exclusive.
         FlagID = UnityEngine.Random.Range(1, 5);
-        buildings = new GameObject[4];
+        buildings = new GameObject[GeneralSettings.gameFieldHeight];
         spells = new List<Castable>();
         minions = new List<Castable>();
     }

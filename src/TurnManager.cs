@@ -32,7 +32,7 @@ public class TurnManager : MonoBehaviour {
     /// <summary>
     /// One entry per lane: who won that lane this turn.
     /// </summary>
-    public Owner[] lanesWin = new Owner[4];
+    public Owner[] lanesWin = new Owner[GeneralSettings.gameFieldHeight];
 
     public static TurnManager Instance {
         get {
@@ -116,7 +116,7 @@ public class TurnManager : MonoBehaviour {
         paused = true;
         Common.pixelTerrain.GenerateObstacles();
         Common.enemy.Ai.AssembleNextWave();        
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < GeneralSettings.StartPoppedResource; i++) {
             Common.pixelTerrain.AddObject(PixelCollectibleType.random);
         }  
 
@@ -134,7 +134,7 @@ public class TurnManager : MonoBehaviour {
         Messenger.Message = "Turn started";
 
         // Lanes reset to neutral at each turn start. A lane nobody claims gives no gold.
-        lanesWin = new Owner[4] {Owner.neutral, Owner.neutral, Owner.neutral, Owner.neutral};
+        lanesWin = new Owner[GeneralSettings.gameFieldHeight] {Owner.neutral, Owner.neutral, Owner.neutral, Owner.neutral};
 
         paused = false;
 
@@ -181,13 +181,13 @@ public class TurnManager : MonoBehaviour {
     void GoldForLanesWin() {
         foreach (Owner o in lanesWin) {
             if (o == Owner.enemy) {
-                Common.enemy.Coin += 5;
+                Common.enemy.Coin += GeneralSettings.GoldForLaneWin;
                 continue;
             }
             else if (o == Owner.player) {
                 // The player's lane gold goes through the turn summary; the enemy's goes straight
                 // to its coin.
-                summaryData.laneGold += 5;
+                summaryData.laneGold += GeneralSettings.GoldForLaneWin;
                 continue;
             }
             else continue;
